@@ -146,11 +146,12 @@ namespace RalvoRo.UI
 
             if(limitMaxWidth)
             {
-                preferredWidth = Mathf.Max(text.rectTransform.sizeDelta.x, minWidth);
+                preferredWidth = Mathf.Max(preferredWidth, minWidth);
             }
 
-            // Only the height is written back, so preferredHeight is read after ApplyRule has set
-            // the height, best fit and wrap mode.
+            // The limited width is written first, so that preferredHeight measures the text at that
+            // width, after ApplyRule has set the height, best fit and wrap mode.
+            text.rectTransform.sizeDelta = new Vector2(preferredWidth, text.rectTransform.sizeDelta.y);
             text.rectTransform.sizeDelta = new Vector2(text.rectTransform.sizeDelta.x, text.preferredHeight);
         }
 
