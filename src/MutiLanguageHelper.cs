@@ -91,12 +91,21 @@ namespace RalvoRo.UI
         }
 
         /// <summary>
-        /// Needs a Text component on the same GameObject; the height is set before the wrap mode,
-        /// so the measurement uses the wrap mode already on the label.
+        /// Needs a Text component on the same GameObject; the wrap mode is set first, so the
+        /// measurement uses the rule's wrap mode.
         /// </summary>
         private void ApplyRule(bool wrap, int maxLineCount)
         {
             Text text = MyText;
+            if(wrap)
+            {
+                text.horizontalOverflow = HorizontalWrapMode.Wrap;
+            }
+            else
+            {
+                text.horizontalOverflow = HorizontalWrapMode.Overflow;
+            }
+
             string content = text.text;
             Vector2 size = text.rectTransform.rect.size;
             // The generation box is twice the allowed line count tall so the probe can lay out
@@ -123,15 +132,6 @@ namespace RalvoRo.UI
 
             // 设置一次性重新设置最佳字体，填充并调整字号，使之适合最多maxLineCount行文本
             text.resizeTextForBestFit = generator.lines.Count > maxLineCount ? true : false;
-
-            if(wrap)
-            {
-                text.horizontalOverflow = HorizontalWrapMode.Wrap;
-            }
-            else
-            {
-                text.horizontalOverflow = HorizontalWrapMode.Overflow;
-            }
         }
 
         private void LimitWidth(bool limitMinWidth, bool limitMaxWidth)

@@ -17,7 +17,8 @@ namespace RalvoRo.UI.Tests
         [InlineData(RuleID.Rule4, 500, 60, Wrap, 300, 28, false, Wrap)]
         [InlineData(RuleID.Rule3, 50, 5, Wrap, 100, 14, false, Overflow)]
         [InlineData(RuleID.Rule6, 50, 5, Wrap, 50, 14, false, Overflow)]
-        [InlineData(RuleID.Rule1, 100, 40, Wrap, 100, 20, true, Wrap)]
+        [InlineData(RuleID.Rule1, 100, 40, Overflow, 100, 20, true, Wrap)]
+        [InlineData(RuleID.Rule5, 50, 60, Wrap, 50, 14, false, Overflow)]
         public void AppliesRuleOnWake(RuleID rule, float width, int length, HorizontalWrapMode before, float expectedWidth, float expectedHeight, bool bestFit, HorizontalWrapMode after)
         {
             Text text = Program.MakeLabel(rule, width, 100, 300, new string('a', length));
