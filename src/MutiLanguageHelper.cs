@@ -131,7 +131,7 @@ namespace RalvoRo.UI
             text.rectTransform.sizeDelta = new Vector2(text.rectTransform.sizeDelta.x, preferredHeight);
 
             // 设置一次性重新设置最佳字体，填充并调整字号，使之适合最多maxLineCount行文本
-            text.resizeTextForBestFit = generator.lines.Count > maxLineCount ? true : false;
+            text.resizeTextForBestFit = generator.lines.Count > maxLineCount;
         }
 
         private void LimitWidth(bool limitMinWidth, bool limitMaxWidth)
