@@ -134,17 +134,17 @@ namespace RalvoRo.UI
             text.resizeTextForBestFit = generator.lines.Count > maxLineCount;
         }
 
-        private void LimitWidth(bool limitMinWidth, bool limitMaxWidth)
+        private void LimitWidth(bool limitMaxWidth, bool limitMinWidth)
         {
             Text text = MyText;
 
             float preferredWidth = text.rectTransform.sizeDelta.x;
-            if(limitMinWidth)
+            if(limitMaxWidth)
             {
                 preferredWidth = Mathf.Min(text.rectTransform.sizeDelta.x, maxWidth);
             }
 
-            if(limitMaxWidth)
+            if(limitMinWidth)
             {
                 preferredWidth = Mathf.Max(preferredWidth, minWidth);
             }
